@@ -1,18 +1,18 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace TypoStory
 {
 	/// <summary>
-	/// Records the press position for a tap test but takes no action on release.
+	/// Loads levelToLoad when a press and release form a tap, as OnTouchSendTriggerToAnimation
+	/// counts it.
 	/// </summary>
 	public class OnTouchChangeScene : AObjectThanCanReceiveClickNotification 
 	{
 		public string levelToLoad;
 
-		/// <summary>
-		/// timer is never advanced here, so it stays 0 and the time condition is always true.
-		/// </summary>
 		private float timer;
+		private bool hasClickedDown = false;
 		public float timeDetectionClick = 0.4f;
 		public float maxDiffClickScreen = 10;
 
@@ -23,6 +23,7 @@ namespace TypoStory
 			// Position comes from the puzzle manager's screen event source, in screen pixels, not
 			// from pointClicked.
 			posClickDown = PuzzleManager.Instance.screenEvent.TouchClickLocation;
+			hasClickedDown = true;
 		}
 
 		//------------------------------------------
@@ -31,8 +32,19 @@ namespace TypoStory
 			if (timer < timeDetectionClick &&
 				Vector2.Distance (posClickDown, PuzzleManager.Instance.screenEvent.TouchClickLocation) < maxDiffClickScreen)
 			{
+				SceneManager.LoadScene(levelToLoad);
 			}
+			hasClickedDown = false;
 			timer = 0;
+		}
+
+		//------------------------------------------
+		void Update()
+		{
+			if (hasClickedDown)
+			{
+				timer += Time.deltaTime;
+			}
 		}
 	}
 }

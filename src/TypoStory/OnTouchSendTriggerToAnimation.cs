@@ -43,11 +43,9 @@ namespace TypoStory
 				{
 					animSendClick.SetTrigger(triggerToSend);
 				}
-				// On a failed tap hasClickedDown stays set, so the timer keeps running until the
-				// next press.
-				hasClickedDown = false;
 			}
 			// Reset on every release, whether or not the tap counted.
+			hasClickedDown = false;
 			timer = 0;
 		}
 		

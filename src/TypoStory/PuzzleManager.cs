@@ -64,7 +64,7 @@ namespace TypoStory
 
 		private List<Letter> lettersOnScene; // Une liste où l'on ajoute les lettres afin de gérer les interactions lettres-lettres
 
-		private List<GameObject> objectsCatched = new List<GameObject>(); // La liste des objets au contact lors d'un clique. Référencés afin de les dé-référencés (limité les appels aux GetInterface aux objet concernés).
+		private List<AObjectThanCanReceiveClickNotification> objectsCatched = new List<AObjectThanCanReceiveClickNotification>(); // La liste des composants au contact lors d'un clique. Référencés afin de les dé-référencés (limité les appels aux GetInterface aux objet concernés).
 
 		void Awake () 
 		{
@@ -117,9 +117,7 @@ namespace TypoStory
 
 				foreach (var o in objects) // Dans le lot des composants recherchés, chacun reçoit le clique de souris
 				{
-					// One entry per component, so an object carrying two clickable components is
-					// listed twice.
-					objectsCatched.Add(o.gameObject); // Sauvegarde de l'object afin de le dé-référencé au clik souris up
+					objectsCatched.Add(o); // Sauvegarde du composant afin de le dé-référencé au clik souris up
 
 					o.beginClick(raycastHit.point); // Notification de begin clic
 
@@ -139,12 +137,9 @@ namespace TypoStory
 		/// </summary>
 		void OnUp()
 		{
-			foreach(var o in objectsCatched)
+			foreach(var click in objectsCatched)
 			{
-				// GetComponent returns only the first clickable component, so a second component
-				// on the same object never gets endClick. Duplicate entries call it repeatedly.
-				AObjectThanCanReceiveClickNotification click = o.GetComponent<AObjectThanCanReceiveClickNotification>();
-
+				// Each component that got beginClick gets endClick once.
 				if(click != null)
 					click.endClick();
 			}

@@ -4,7 +4,7 @@ namespace selsavio
 {
 	/// <summary>
 	/// Segments are closed: touching at an endpoint counts as crossing, since both parameters are
-	/// tested inclusively against 0 and 1.
+	/// tested inclusively against 0 and 1. Collinear segments cross where they overlap.
 	/// </summary>
 	public static class gkSegment2DUtility
 	{
@@ -25,9 +25,13 @@ namespace selsavio
 						- ((segmentA_begin.x - segmentB_begin.x) * (segmentA_end.y - segmentA_begin.y));
 			if (uxA == 0)
 			{
-				// Collinear segments always return true here, even when they lie apart on the same
-				// line; parallel ones return false.
-				return uxB == 0 && uxC == 0;
+				// Parallel ones return false; collinear ones cross when their extents overlap on
+				// both axes.
+				return uxB == 0 && uxC == 0
+					&& Mathf.Max(Mathf.Min(segmentA_begin.x, segmentA_end.x), Mathf.Min(segmentB_begin.x, segmentB_end.x))
+						<= Mathf.Min(Mathf.Max(segmentA_begin.x, segmentA_end.x), Mathf.Max(segmentB_begin.x, segmentB_end.x))
+					&& Mathf.Max(Mathf.Min(segmentA_begin.y, segmentA_end.y), Mathf.Min(segmentB_begin.y, segmentB_end.y))
+						<= Mathf.Min(Mathf.Max(segmentA_begin.y, segmentA_end.y), Mathf.Max(segmentB_begin.y, segmentB_end.y));
 			}
 			else
 			{

@@ -1,0 +1,8 @@
+namespace TypoStory
+{
+	public enum EBookState
+	{
+		Menu,
+		Story
+	}
+}
