@@ -8,8 +8,9 @@ using Xunit;
 public class Clickable : AObjectThanCanReceiveClickNotification
 {
 	public static List<string> heard = new List<string>();
-	public override void beginClick(Vector3 pointClicked) { heard.Add("begin " + name); }
-	public override void endClick() { heard.Add("end " + name); }
+	public string label;
+	public override void beginClick(Vector3 pointClicked) { heard.Add("begin " + label); }
+	public override void endClick() { heard.Add("end " + label); }
 }
 
 public class PuzzleTests : EngineTest
@@ -38,7 +39,12 @@ public class PuzzleTests : EngineTest
 	{
 		GameObject o = new GameObject(name);
 		o.AddComponent<BoxCollider2D>().size = new Vector2(size, size);
-		for(int i = 0; i < clickables; i++) o.AddComponent<Clickable>().BlockRayOnceClicked = false;
+		for(int i = 0; i < clickables; i++)
+		{
+			Clickable clickable = o.AddComponent<Clickable>();
+			clickable.label = name + (i > 0 ? "2" : "");
+			clickable.BlockRayOnceClicked = false;
+		}
 		return o;
 	}
 
@@ -61,7 +67,7 @@ public class PuzzleTests : EngineTest
 		Letter("double", 2, 2);
 		Letter("small", 1);
 		Press(center);
-		Assert.Equal(new[] { "begin small", "begin double", "begin double", "begin big", "end small", "end double", "end double", "end big" }, Clickable.heard);
+		Assert.Equal(new[] { "begin small", "begin double", "begin double2", "begin big", "end small", "end double", "end double2", "end big" }, Clickable.heard);
 
 		Clickable.heard.Clear();
 		Press(center + new Vector2(72 * 1.5f, 0));
@@ -80,7 +86,7 @@ public class PuzzleTests : EngineTest
 		Frames();
 		Input.touches.Add(new Touch { position = center + Vector2.one, phase = TouchPhase.Ended });
 		Frames();
-		Assert.Equal(new[] { "begin double", "begin double", "end double", "end double" }, Clickable.heard);
+		Assert.Equal(new[] { "begin double", "begin double2", "end double", "end double2" }, Clickable.heard);
 		Assert.Equal(center + Vector2.one, touch.TouchClickLocation);
 	}
 
