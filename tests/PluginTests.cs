@@ -173,8 +173,10 @@ public class PluginTests : EngineTest
 	[Fact]
 	public void P6_OfflinePurchaseUsesItsOwnPayCode()
 	{
+		PlayerPrefs.SetString("PID1paycode", "SAVED");
+		PlayerPrefs.SetString("isSDKNeed", "1");
 		Plugin("", true).Buy("BUTTON_Buy", false);
-		Assert.Equal("purchaseProduct(011,,0,1, 解锁剩余故事, 12, True)", Calls[Calls.Count - 1]);
+		Assert.Equal("purchaseProduct(011,SAVED,0,1, 解锁剩余故事, 12, True)", Calls[Calls.Count - 1]);
 	}
 
 	[Theory]
