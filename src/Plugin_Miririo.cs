@@ -333,6 +333,7 @@ public class Plugin_Miririo : MonoBehaviour {
 
 	IEnumerator LoadPid(string code)
 	{
+		Server_Miririo.reward_type = "-1";
 		string url = Server_Miririo.Instance.exchange;
 		WWWForm form = new WWWForm(); 
 		form.AddField( "appid",PlayerPrefs.GetString("GameAccessNameBuff"));	

@@ -42,13 +42,15 @@ public class BookTests : EngineTest
 		loadNext.LoadNextChapter();
 
 		Assert.Equal((2, 0, 2, 0, 1), (book.StoryIndex, book.ChapterIndex, GameSave.StoryIndex, GameSave.ChapterIndex, GameSave.LastCompletedStoryIndex));
+		Assert.Equal(EInterludeState.LaunchStory, InterludeStateManager.State);
 		Assert.True(old == null);
 		Assert.Equal("Sandra_0", marker.Scene.name);
 		Assert.True(marker.HaveSceneStartAtLeastOnce);
 		Assert.False(book.JustRestoredGameSave);
 
+		book.Skip();
 		loadNext.LoadNextChapter();
-		Assert.Equal((2, 1, 2, 1), (book.StoryIndex, book.ChapterIndex, GameSave.MaxStoryIndex, GameSave.MaxChapterIndex));
+		Assert.Equal((2, 1, 2, 1, EInterludeState.Interlude), (book.StoryIndex, book.ChapterIndex, GameSave.MaxStoryIndex, GameSave.MaxChapterIndex, InterludeStateManager.State));
 		Assert.Equal("Sandra_1", marker.Scene.name);
 	}
 

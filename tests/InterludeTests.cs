@@ -152,9 +152,13 @@ public class InterludeTests : EngineTest
 		Assert.Equal("SANDRA'S STORY", Content<LaunchStoryTextContent>().text);
 		Assert.Equal("CHAPTER 1", Content<LaunchStoryChapterTitle>().text);
 
+		SceneController.Instance.Skip();
+		Assert.Equal("Sandra came home", Content<InterludeTextContent>().text);
+
 		SceneController.Instance.LoadNextChapter();
+		Assert.Equal(EInterludeState.LaunchStory, InterludeStateManager.State);
+		Assert.Equal("EPILOGUE_LAUNCH", Content<LaunchStoryTextContent>().text);
 		Assert.Equal("CHAPTER 2", Content<LaunchStoryChapterTitle>().text);
-		Assert.Equal("Epilogue_Interlude0", Content<InterludeTextContent>().text);
 	}
 
 	[Fact]
@@ -190,7 +194,7 @@ public class InterludeTests : EngineTest
 		Book(null, 3);
 		Frames();
 		Assert.Equal(0.5f, SkipTime().GetCurrentAnimatorStateInfo(0).normalizedTime);
-		SceneController.Instance.LoadNextChapter();
+		SceneController.Instance.Skip();
 		Assert.Equal(0f, SkipTime().GetCurrentAnimatorStateInfo(0).normalizedTime);
 	}
 

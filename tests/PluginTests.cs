@@ -179,21 +179,22 @@ public class PluginTests : EngineTest
 		Assert.Equal("purchaseProduct(011,SAVED,0,1, 解锁剩余故事, 12, True)", Calls[Calls.Count - 1]);
 	}
 
-	[Theory]
-	[InlineData("COINS500", true)]
-	[InlineData("TOOLS3", false)]
-	[InlineData("UNKNOWN", false)]
-	[InlineData(null, false)]
-	public void P7_GiftCodeIsExchangedOnTheServer(string code, bool coins)
+	[Fact]
+	public void P7_GiftCodeIsExchangedOnTheServer()
 	{
 		using(GameServer game = new GameServer())
 		{
 			Plugin_Miririo plugin = Plugin("", true);
-			server.exchange = code == null ? DeadServer() : game.ExchangeUrl;
-			plugin.ExchangeString(code ?? "COINS500");
-			FramesUntil(() => Plugin_Miririo.OneExchange || Plugin_Miririo.OnceFailed);
-			Assert.Equal((coins, !coins), (Plugin_Miririo.OneExchange, Plugin_Miririo.OnceFailed));
-			if(coins) Assert.Equal("500", Server_Miririo.reward_num);
+			// a failed exchange after a valid one never counts the last reward again
+			foreach((string code, bool coins) in new[] { ("COINS500", true), ("UNKNOWN", false), ("TOOLS3", false), ("COINS500", true), (null, false) })
+			{
+				Plugin_Miririo.OnceFailed = Plugin_Miririo.OneExchange = false;
+				server.exchange = code == null ? DeadServer() : game.ExchangeUrl;
+				plugin.ExchangeString(code ?? "COINS500");
+				FramesUntil(() => Plugin_Miririo.OneExchange || Plugin_Miririo.OnceFailed);
+				Assert.Equal((coins, !coins), (Plugin_Miririo.OneExchange, Plugin_Miririo.OnceFailed));
+				if(coins) Assert.Equal("500", Server_Miririo.reward_num);
+			}
 			Plugin_Miririo.Exchange();
 			Assert.Contains("Exchange()", Calls);
 		}

@@ -44,7 +44,7 @@ namespace TypoStory
 		public int ChapterIndex { get { return chapterIndex; } }
 
 		/// <summary>
-		/// True from a start on a save that held progress until the next chapter loads.
+		/// True from a start on a save that held progress until that chapter ends.
 		/// </summary>
 		public bool JustRestoredGameSave { get { return justRestoredGameSave; } }
 
@@ -91,6 +91,7 @@ namespace TypoStory
 
 			chapterEnd = true;
 			GameSave.SetCompleted(storyIndex, chapterIndex);
+			justRestoredGameSave = false;
 			SetInterludeState(EInterludeState.Interlude);
 		}
 
@@ -124,6 +125,9 @@ namespace TypoStory
 			chapterIndex = chapter;
 			justRestoredGameSave = false;
 			LoadChapter();
+
+			if(chapter == 0)
+				SetInterludeState(EInterludeState.LaunchStory);
 		}
 
 		//------------------------------------------------------------------------
