@@ -14,7 +14,7 @@ namespace TypoStory
 
 		void OnTriggerStay(Collider collider) 
 		{
-			if(enabled)
+			if(enabled && collider.attachedRigidbody != null)
 			{
 				// Colliders without an attached rigidbody get no force. The push follows the box's
 				// right axis, scaled by force.
