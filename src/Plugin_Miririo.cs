@@ -361,7 +361,7 @@ public class Plugin_Miririo : MonoBehaviour {
 		}
 		
 		if(int.Parse(Server_Miririo.reward_type) == (int)TypeOfCode.coin){
-			print("TypeOfCode.coin=" + 0 + " Server_Miririo.reward_type =" + Server_Miririo.reward_type);
+			print("TypeOfCode.coin=" + (int)TypeOfCode.coin + " Server_Miririo.reward_type =" + Server_Miririo.reward_type);
 			OneExchange=true;
 			yield break;
 		}else{
@@ -507,7 +507,7 @@ public class Plugin_Miririo : MonoBehaviour {
 			isdiffwechatlogin=true;
 			isdiffQQlogin=false;
 			Instance.showDiffLogin();
-			AsyncOperation asyncError = Application.LoadLevelAsync("SplashScreen");
+			Application.LoadLevelAsync("SplashScreen");
 			Server_Miririo.ServerProgress  = 0;
 			break;
 		case "6":
@@ -515,7 +515,7 @@ public class Plugin_Miririo : MonoBehaviour {
 			isdiffwechatlogin=false;
 			isdiffQQlogin=true;
 			Instance.showDiffLogin();
-			AsyncOperation asyncError1 = Application.LoadLevelAsync("SplashScreen");
+			Application.LoadLevelAsync("SplashScreen");
 			Server_Miririo.ServerProgress  = 0;
 			break;
 		case "7":

@@ -198,7 +198,7 @@ namespace TypoStory
 			if(story == MaxStoryIndex)
 			{
 				if(chapter > MaxChapterIndex)
-					MaxChapterIndex = (int)chapter;
+					MaxChapterIndex = chapter;
 			}
 		}
 		

@@ -41,7 +41,7 @@ namespace TypoStory
 				ComparableHit b = objectB as ComparableHit;
 
 				// Identical references are equal. A null sorts after any real hit.
-				if((object)a == (object)b)
+				if(a == b)
 					return 0;
 
 				if(a == null)
@@ -50,10 +50,7 @@ namespace TypoStory
 				if(b == null)
 					return -1;
 
-				float valA =  a.area;
-				float valB =  b.area;
-
-				return valA.CompareTo(valB);
+				return a.area.CompareTo(b.area);
 			}
 		}
 
