@@ -327,11 +327,11 @@ public class Plugin_Miririo : MonoBehaviour {
 		_plugin.Call("Exchange"); 
 	}
 
-	public void ExchangeString(string pid){
-		StartCoroutine(LoadPid(pid));
+	public void ExchangeString(string code){
+		StartCoroutine(LoadExchange(code));
 	}
 
-	IEnumerator LoadPid(string code)
+	IEnumerator LoadExchange(string code)
 	{
 		Server_Miririo.reward_type = "-1";
 		string url = Server_Miririo.Instance.exchange;

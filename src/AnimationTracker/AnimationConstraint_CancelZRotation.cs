@@ -15,11 +15,10 @@ namespace AnimationTracker
         {
             if (selsavio.gkTime.Paused)
                 return;
-            // Uses world-space angles despite the variable name, so the roll is cancelled in world
-            // space.
-            Vector3 localEuler = transform.eulerAngles;
-            localEuler.z = 0;
-            transform.eulerAngles = localEuler;
+            // World-space angles, so the roll is cancelled in world space.
+            Vector3 worldEuler = transform.eulerAngles;
+            worldEuler.z = 0;
+            transform.eulerAngles = worldEuler;
         }
     }
 }

@@ -43,12 +43,12 @@ namespace TypoStory
             {
                 // Resolved on each read from the current interlude state, so it changes without
                 // NotifyOnSkinChange; listeners only hear about it when notified.
-                InterludeSkinAsset keySkin = GetSkinAsset(InterludeStateManager.State);
-                if(keySkin == null)
+                InterludeSkinAsset skinAsset = GetSkinAsset(InterludeStateManager.State);
+                if(skinAsset == null)
                 {
                     return null;
                 }
-                return keySkin.Skin;
+                return skinAsset.Skin;
             }
         }
 

@@ -46,7 +46,7 @@ namespace TypoStory
 			movementLaunchInProgress = true;
 			
 			// On sauvegarde les parents
-			Transform p1 = transform.parent;
+			Transform parent = transform.parent;
 			
 			// On positionne
 			transform.SetParent(target);
@@ -55,14 +55,14 @@ namespace TypoStory
 			transform.localScale = Vector3.one;
 			// The pose is set while parented to target, then restored to the old parent, which
 			// keeps the world pose and starts the move from the target.
-			transform.SetParent(p1);
+			transform.SetParent(parent);
 			
 			// On retire le flag immédiatement : Comme la transition_mouvement n'utilise pas la timeline, et se fait en trame, le flag doit être retiré à l'instant t, vu qu'il y a pas de delays.
 			movementLaunchInProgress = false;
 			
 			// Only the z rotation is passed, so any x or y rotation of the captured pose is not
 			// restored.
-			StartCoroutine(Transition_Interpolate_Transform.DoTransition(transform, positionTarget, rotationTarget.eulerAngles.z, scaleTarget, p1, movement));
+			StartCoroutine(Transition_Interpolate_Transform.DoTransition(transform, positionTarget, rotationTarget.eulerAngles.z, scaleTarget, parent, movement));
 		}
 	}
 }
