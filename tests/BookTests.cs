@@ -10,7 +10,7 @@ public class BookTests : EngineTest
 	void Marker() { marker = Add<SceneBehaviour_ResetActivation>("marker"); }
 
 	[Fact]
-	public void J3_FreshBookStartsAtTheFirstChapter()
+	public void FreshBookStartsAtTheFirstChapter()
 	{
 		SceneController book = Book(Marker, 1, 1, 2);
 		Frames();
@@ -21,7 +21,7 @@ public class BookTests : EngineTest
 	}
 
 	[Fact]
-	public void J3_SaveWithProgressResumesInTheInterlude()
+	public void SaveWithProgressResumesInTheInterlude()
 	{
 		GameSave.SetCurrentStoryAndChapterIndex(2, 1);
 		SceneController book = Book(Marker, 1, 1, 2);
@@ -32,7 +32,7 @@ public class BookTests : EngineTest
 	}
 
 	[Fact]
-	public void J4_NextChapterIsSavedLoadedAndStarted()
+	public void NextChapterIsSavedLoadedAndStarted()
 	{
 		GameSave.SetCurrentStoryAndChapterIndex(1, 0);
 		SceneController book = Book(Marker, 1, 1, 2);
@@ -55,7 +55,7 @@ public class BookTests : EngineTest
 	}
 
 	[Fact]
-	public void J4_AfterTheLastStoryTheBookIsCompletedAndTheMenuComes()
+	public void AfterTheLastStoryTheBookIsCompletedAndTheMenuComes()
 	{
 		SceneController book = Book(Marker, 1);
 		Frames();
@@ -65,7 +65,7 @@ public class BookTests : EngineTest
 	}
 
 	[Fact]
-	public void J5_SkipEndsTheChapterOnce()
+	public void SkipEndsTheChapterOnce()
 	{
 		SceneController book = Book(null, 2);
 		SkipButton skip = Button<SkipButton>();
@@ -85,7 +85,7 @@ public class BookTests : EngineTest
 	}
 
 	[Fact]
-	public void J6_RestartPutsBackTheFirstStart()
+	public void RestartPutsBackTheFirstStart()
 	{
 		GameObject letter = null;
 		SceneController book = Book(() => {
@@ -120,7 +120,7 @@ public class BookTests : EngineTest
 	void Skip() { SceneController.Instance.Skip(); }
 
 	[Fact]
-	public void J7_MainMenuSwitchesInTheTransitionsFirstPart()
+	public void MainMenuSwitchesInTheTransitionsFirstPart()
 	{
 		SceneController book = Book(() => { Marker(); Menu(); }, 2);
 		GameObject transition = Inactive("transition");
@@ -144,7 +144,7 @@ public class BookTests : EngineTest
 	}
 
 	[Fact]
-	public void J8_BehaviourEnabledLaterGetsItsStart()
+	public void BehaviourEnabledLaterGetsItsStart()
 	{
 		SceneController book = Book(() => { Marker(); marker.gameObject.SetActive(false); }, 1);
 		Frames();
@@ -155,7 +155,7 @@ public class BookTests : EngineTest
 	}
 
 	[Fact]
-	public void J9_InGameMenuOpensOnlyDuringStoryPlay()
+	public void InGameMenuOpensOnlyDuringStoryPlay()
 	{
 		Book(() => Menu(), 2);
 		Frames();
@@ -178,7 +178,7 @@ public class BookTests : EngineTest
 	}
 
 	[Fact]
-	public void J10_ConfirmationPanelFollowsTheMenu()
+	public void ConfirmationPanelFollowsTheMenu()
 	{
 		Book(() => Menu(), 2);
 		Frames(2);
@@ -203,7 +203,7 @@ public class BookTests : EngineTest
 	[InlineData(2, 1, true)]
 	[InlineData(2, 0, false)]
 	[InlineData(1, 0, false)]
-	public void J11_MenuActivatorOnlyInFilledChapters(int story, int chapter, bool active)
+	public void MenuActivatorOnlyInFilledChapters(int story, int chapter, bool active)
 	{
 		GameSave.SetCurrentStoryAndChapterIndex(story, chapter);
 		GameObject root = null;

@@ -5,7 +5,7 @@ using Xunit;
 public class GameSaveTests : EngineTest
 {
 	[Fact]
-	public void J1_ProgressKeepsItsMaximum()
+	public void ProgressKeepsItsMaximum()
 	{
 		GameSave.SetCurrentStoryAndChapterIndex(2, 5);
 		GameSave.SetCurrentStoryAndChapterIndex(3, 1);
@@ -26,14 +26,14 @@ public class GameSaveTests : EngineTest
 	}
 
 	[Fact]
-	public void J1_CompletionKeysOfDifferentChaptersStayApart()
+	public void CompletionKeysOfDifferentChaptersStayApart()
 	{
 		GameSave.SetCompleted(1, 12);
 		Assert.False(GameSave.IsCompleted(11, 2));
 	}
 
 	[Fact]
-	public void J2_EditorOverrideRebuildsTheSaveAndWatchesIt()
+	public void EditorOverrideRebuildsTheSaveAndWatchesIt()
 	{
 		Application.isEditor = true;
 		GameSave.SetCompleted(5, 5);
@@ -56,7 +56,7 @@ public class GameSaveTests : EngineTest
 	}
 
 	[Fact]
-	public void J2_OutsideTheEditorTheObjectDestroysItself()
+	public void OutsideTheEditorTheObjectDestroysItself()
 	{
 		GameSave.SetCurrentStoryAndChapterIndex(1, 1);
 		Edition_GameSave edit = Add<Edition_GameSave>();

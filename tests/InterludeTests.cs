@@ -24,7 +24,7 @@ public class InterludeTests : EngineTest
 	}
 
 	[Fact]
-	public void J12_InterludeEndMovesTheStepThenClearsTheState()
+	public void InterludeEndMovesTheStepThenClearsTheState()
 	{
 		Book(null, 1);
 		ActivationSelector steps = Selector("steps", 3);
@@ -40,7 +40,7 @@ public class InterludeTests : EngineTest
 	}
 
 	[Fact]
-	public void J13_SelectorShowsTheChildOfTheState()
+	public void SelectorShowsTheChildOfTheState()
 	{
 		InterludeStateManager states = Add<InterludeStateManager>();
 		ActivationSelector selector = Selector("interlude", 4);
@@ -68,7 +68,7 @@ public class InterludeTests : EngineTest
 	}
 
 	[Fact]
-	public void J14_SkinComesFromTheChapterElseTheDefaults()
+	public void SkinComesFromTheChapterElseTheDefaults()
 	{
 		SceneController book = Book(null, 2);
 		InterludeSkinManager skins = InterludeSkinManager.Instance;
@@ -96,7 +96,7 @@ public class InterludeTests : EngineTest
 	}
 
 	[Fact]
-	public void J14_SkinComponentsApplyTheSkinOncePerFrame()
+	public void SkinComponentsApplyTheSkinOncePerFrame()
 	{
 		SceneController book = Book(null, 1);
 		InterludeSkinManager.Instance.defaultLaunchStory = Skin(2);
@@ -142,7 +142,7 @@ public class InterludeTests : EngineTest
 	}
 
 	[Fact]
-	public void J15_InterludeTextsComeFromTheTable()
+	public void InterludeTextsComeFromTheTable()
 	{
 		GameSave.SetCurrentStoryAndChapterIndex(2, 1);
 		Book(null, 1, 1, 2, 1);
@@ -162,7 +162,7 @@ public class InterludeTests : EngineTest
 	}
 
 	[Fact]
-	public void J16_TitleVoiceOverPlaysTheStorysTitle()
+	public void TitleVoiceOverPlaysTheStorysTitle()
 	{
 		Book(null, 1);
 		GameObject o = Inactive("voices");
@@ -188,7 +188,7 @@ public class InterludeTests : EngineTest
 	}
 
 	[Fact]
-	public void J17_RestoredSaveSkipsIntoTheInterlude()
+	public void RestoredSaveSkipsIntoTheInterlude()
 	{
 		GameSave.SetCurrentStoryAndChapterIndex(0, 1);
 		Book(null, 3);
@@ -199,7 +199,7 @@ public class InterludeTests : EngineTest
 	}
 
 	[Fact]
-	public void J18_MenuTransitionRunsItsParts()
+	public void MenuTransitionRunsItsParts()
 	{
 		ActivationSelector selector = Selector("transition", 3);
 		selector.gameObject.SetActive(false);

@@ -42,7 +42,7 @@ public class PluginTests : EngineTest
 	}
 
 	[Fact]
-	public void P1_StartUpAsksTheHostAndTakesItsChannel()
+	public void StartUpAsksTheHostAndTakesItsChannel()
 	{
 		MainActivity.channel = "wx";
 		Plugin("", true);
@@ -54,7 +54,7 @@ public class PluginTests : EngineTest
 	}
 
 	[Fact]
-	public void P2_ConfigComesFromTheServer()
+	public void ConfigComesFromTheServer()
 	{
 		using(GameServer game = new GameServer())
 		{
@@ -67,7 +67,7 @@ public class PluginTests : EngineTest
 	}
 
 	[Fact]
-	public void P2_OfflineOrUnreachableTheSavedValuesStand()
+	public void OfflineOrUnreachableTheSavedValuesStand()
 	{
 		foreach(bool offline in new[] { true, false })
 		{
@@ -80,7 +80,7 @@ public class PluginTests : EngineTest
 	}
 
 	[Fact]
-	public void P2_SignatureMatchesOnlyWithBothSwitchesOn()
+	public void SignatureMatchesOnlyWithBothSwitchesOn()
 	{
 		PlayerPrefs.SetString("Md5SwtichBuff", "1");
 		PlayerPrefs.SetString("0Md5Swtich", "1");
@@ -99,7 +99,7 @@ public class PluginTests : EngineTest
 	}
 
 	[Fact]
-	public void P3_AfterTheSplashAdsCarriersAndChannel()
+	public void AfterTheSplashAdsCarriersAndChannel()
 	{
 		AfterSplash();
 		Assert.Equal(1, Count("show_insert()"));
@@ -112,7 +112,7 @@ public class PluginTests : EngineTest
 	[Theory]
 	[InlineData("wxgame", true, "1")]
 	[InlineData("0", false, "0")]
-	public void P3_ChannelNeedsItsLockAndNotWxgame(string channel, bool offline, string channelLock)
+	public void ChannelNeedsItsLockAndNotWxgame(string channel, bool offline, string channelLock)
 	{
 		MainActivity.channel = channel;
 		PlayerPrefs.SetString("isSDKNeed", channelLock);
@@ -122,7 +122,7 @@ public class PluginTests : EngineTest
 	}
 
 	[Fact]
-	public void P4_TapRestartsTheAdTimer()
+	public void TapRestartsTheAdTimer()
 	{
 		AfterSplash();
 		Frames(19, 0.5f);
@@ -134,7 +134,7 @@ public class PluginTests : EngineTest
 	}
 
 	[Fact]
-	public void P5_EscapeExitsAndF1ClearsWithTheLogShown()
+	public void EscapeExitsAndF1ClearsWithTheLogShown()
 	{
 		Plugin("", true);
 		PlayerPrefs.SetString("key", "value");
@@ -150,7 +150,7 @@ public class PluginTests : EngineTest
 	}
 
 	[Fact]
-	public void P6_PurchaseStaysUnpaidUnlessTheHostSaysPaid()
+	public void PurchaseStaysUnpaidUnlessTheHostSaysPaid()
 	{
 		using(GameServer game = new GameServer())
 		{
@@ -171,7 +171,7 @@ public class PluginTests : EngineTest
 	}
 
 	[Fact]
-	public void P6_OfflinePurchaseUsesItsOwnPayCode()
+	public void OfflinePurchaseUsesItsOwnPayCode()
 	{
 		PlayerPrefs.SetString("PID1paycode", "SAVED");
 		PlayerPrefs.SetString("isSDKNeed", "1");
@@ -180,7 +180,7 @@ public class PluginTests : EngineTest
 	}
 
 	[Fact]
-	public void P7_GiftCodeIsExchangedOnTheServer()
+	public void GiftCodeIsExchangedOnTheServer()
 	{
 		using(GameServer game = new GameServer())
 		{
@@ -201,7 +201,7 @@ public class PluginTests : EngineTest
 	}
 
 	[Fact]
-	public void P8_AdCallbacks()
+	public void AdCallbacks()
 	{
 		Plugin_Miririo plugin = Plugin("", true);
 		GameObject panel = Inactive("panel");
@@ -223,7 +223,7 @@ public class PluginTests : EngineTest
 	}
 
 	[Fact]
-	public void P9_SignInSetsTheFlagsAndTheUser()
+	public void SignInSetsTheFlagsAndTheUser()
 	{
 		Plugin_Miririo plugin = Plugin("", true);
 		plugin.TencentLogin(2);
@@ -248,7 +248,7 @@ public class PluginTests : EngineTest
 	}
 
 	[Fact]
-	public void P9_LogoutAndPayNeedLoginResetTheProgress()
+	public void LogoutAndPayNeedLoginResetTheProgress()
 	{
 		Plugin_Miririo plugin = Plugin("", true);
 		Frames(2);
@@ -263,7 +263,7 @@ public class PluginTests : EngineTest
 	}
 
 	[Fact]
-	public void P10_AnalyticsReachUmeng()
+	public void AnalyticsReachUmeng()
 	{
 		Plugin_Miririo.Event("a");
 		Plugin_Miririo.Event("b", "label");
@@ -275,7 +275,7 @@ public class PluginTests : EngineTest
 	}
 
 	[Fact]
-	public void P11_MessagesAndSharingReachTheHost()
+	public void MessagesAndSharingReachTheHost()
 	{
 		Plugin("", true).SharePNG("/shot.png", true);
 		Plugin_Miririo.Message("hello");
@@ -283,7 +283,7 @@ public class PluginTests : EngineTest
 	}
 
 	[Fact]
-	public void P12_LogGateAndCarrierNeed()
+	public void LogGateAndCarrierNeed()
 	{
 		Plugin_Miririo plugin = Plugin("", true);
 		TextWriter console = System.Console.Out;

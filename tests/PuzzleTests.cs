@@ -59,7 +59,7 @@ public class PuzzleTests : EngineTest
 	}
 
 	[Fact]
-	public void J19_PressGoesSmallestFirstAndReleaseToEachCaughtComponent()
+	public void PressGoesSmallestFirstAndReleaseToEachCaughtComponent()
 	{
 		Clickable.heard.Clear();
 		Puzzle<ScreenClickArea>();
@@ -75,7 +75,7 @@ public class PuzzleTests : EngineTest
 	}
 
 	[Fact]
-	public void J19_BlockingObjectStopsTheRayAfterItsComponents()
+	public void BlockingObjectStopsTheRayAfterItsComponents()
 	{
 		Clickable.heard.Clear();
 		ScreenTouchArea touch = Puzzle<ScreenTouchArea>();
@@ -91,7 +91,7 @@ public class PuzzleTests : EngineTest
 	}
 
 	[Fact]
-	public void J20_TapSendsTheTriggerOnlyWhenQuickAndStill()
+	public void TapSendsTheTriggerOnlyWhenQuickAndStill()
 	{
 		Puzzle<ScreenClickArea>();
 		OnTouchSendTriggerToAnimation tap = Letter("letter", 1, 0).AddComponent<OnTouchSendTriggerToAnimation>();
@@ -110,7 +110,7 @@ public class PuzzleTests : EngineTest
 	}
 
 	[Fact]
-	public void J21_TapChangesTheScene()
+	public void TapChangesTheScene()
 	{
 		Puzzle<ScreenClickArea>();
 		Letter("letter", 1, 0).AddComponent<OnTouchChangeScene>().levelToLoad = "Menu";
@@ -124,7 +124,7 @@ public class PuzzleTests : EngineTest
 	const float defaultSkin = 0.8913f, skinAt144 = 0.3937f;
 
 	[Fact]
-	public void J22_ShapesGrowByTheTouchMargin()
+	public void ShapesGrowByTheTouchMargin()
 	{
 		Camera();
 		Add<ColliderSkinManager>();
@@ -160,7 +160,7 @@ public class PuzzleTests : EngineTest
 	}
 
 	[Fact]
-	public void J22_ResolutionCapRecordsTheScaleDown()
+	public void ResolutionCapRecordsTheScaleDown()
 	{
 		Screen.height = 2160;
 		Screen.width = 3840;

@@ -10,7 +10,7 @@ public class SegmentTests
 	}
 
 	[Fact]
-	public void J30_SegmentsCrossTouchOrStayApart()
+	public void SegmentsCrossTouchOrStayApart()
 	{
 		Assert.True(Cross(0, 0, 2, 2, 0, 2, 2, 0));
 		Assert.True(Cross(0, 0, 1, 1, 1, 1, 2, 0));
@@ -19,7 +19,7 @@ public class SegmentTests
 	}
 
 	[Fact]
-	public void J30_CollinearSegmentsCrossOnlyWhereTheyOverlap()
+	public void CollinearSegmentsCrossOnlyWhereTheyOverlap()
 	{
 		Assert.True(Cross(0, 0, 2, 2, 1, 1, 3, 3));
 		Assert.True(Cross(0, 0, 0, 2, 0, 1, 0, 5));

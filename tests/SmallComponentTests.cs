@@ -7,7 +7,7 @@ using Xunit;
 public class SmallComponentTests : EngineTest
 {
 	[Fact]
-	public void J23_AirCurrentPushesAlongTheBoxsRight()
+	public void AirCurrentPushesAlongTheBoxsRight()
 	{
 		AeraEffector effector = Add<AeraEffector>();
 		effector.forceMode = ForceMode.VelocityChange;
@@ -28,7 +28,7 @@ public class SmallComponentTests : EngineTest
 	}
 
 	[Fact]
-	public void J24_SlaveFollowsTheMastersMesh()
+	public void SlaveFollowsTheMastersMesh()
 	{
 		ShareMesh share = Add<ShareMesh>();
 		share.master = Add<MeshFilter>();
@@ -53,7 +53,7 @@ public class SmallComponentTests : EngineTest
 	}
 
 	[Fact]
-	public void J25_LowestQualityHalvesTheEmissionOnce()
+	public void LowestQualityHalvesTheEmissionOnce()
 	{
 		ParticleSystem.MinMaxCurve low = Particles(0), other = Particles(1);
 		Assert.Equal((10f, 20f, 1f), (low.constantMin, low.constantMax, low.curveScalar));
@@ -61,7 +61,7 @@ public class SmallComponentTests : EngineTest
 	}
 
 	[Fact]
-	public void J26_MovesInFromTheTargetToItsOwnPose()
+	public void MovesInFromTheTargetToItsOwnPose()
 	{
 		GameObject parent = new GameObject("parent");
 		Transform target = new GameObject("target").transform;
@@ -86,7 +86,7 @@ public class SmallComponentTests : EngineTest
 	}
 
 	[Fact]
-	public void J27_EachLaterEnableSelectsTheNextChild()
+	public void EachLaterEnableSelectsTheNextChild()
 	{
 		GameObject o = Inactive("selector");
 		for(int i = 0; i < 3; i++) Inactive("child" + i, o);
@@ -103,7 +103,7 @@ public class SmallComponentTests : EngineTest
 	}
 
 	[Fact]
-	public void J28_WorldRollIsCancelledUnlessPaused()
+	public void WorldRollIsCancelledUnlessPaused()
 	{
 		AnimationConstraint_CancelZRotation constraint = Add<AnimationConstraint_CancelZRotation>();
 		constraint.transform.eulerAngles = new Vector3(10, 20, 30);
@@ -117,7 +117,7 @@ public class SmallComponentTests : EngineTest
 	}
 
 	[Fact]
-	public void J29_AutoFillCollectsItselfAndActiveChildren()
+	public void AutoFillCollectsItselfAndActiveChildren()
 	{
 		AnimatorControllerGroup group = Add<AnimatorControllerGroup>();
 		group.gameObject.AddComponent<AnimatorController>();
@@ -129,7 +129,7 @@ public class SmallComponentTests : EngineTest
 	}
 
 	[Fact]
-	public void J31_CopyFromCopiesNameSceneAndSkin()
+	public void CopyFromCopiesNameSceneAndSkin()
 	{
 		InterludeSkinAsset skin = ScriptableObject.CreateInstance<InterludeSkinAsset>();
 		Chapter chapter = new Chapter { chapterIndex = 1, chapterName = "a", sceneName = "a" };
