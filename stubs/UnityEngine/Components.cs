@@ -265,7 +265,6 @@ namespace UnityEngine.Events
 	{
 		UnityAction listeners;
 		public void AddListener(UnityAction call) { listeners += call; }
-		public void RemoveListener(UnityAction call) { listeners -= call; }
 		public void Invoke() { if(listeners != null) listeners(); }
 	}
 }
